@@ -10,14 +10,21 @@ namespace StarterGame2D
     /// </summary>
     internal class GuiThankScreen : GUIBitmap, IGUIScreen
     {
-        public GuiThankScreen()
+        public GuiThankScreen() : this("GuiThankScreen", "data\\images\\UI\\ThanksScreen")
         {
-            Name = "GuiThankScreen";
+        }
+
+        /// <summary>
+        /// The other full-screen bitmaps that lead back to the main menu share this screen.
+        /// </summary>
+        protected GuiThankScreen(string name, string bitmap)
+        {
+            Name = name;
             GUIBitmapStyle style = new GUIBitmapStyle();
             // The control takes the bitmap's own size.
             style.SizeToBitmap = true;
             Style = style;
-            Bitmap = "data\\images\\UI\\ThanksScreen";
+            Bitmap = bitmap;
 
             SetupInputMap();
         }
