@@ -4,6 +4,7 @@ using System.IO;
 using GarageGames.Torque.Core;
 using GarageGames.Torque.GUI;
 using GarageGames.Torque.Sim;
+using GarageGames.Torque.T2D;
 using Microsoft.Xna.Framework.GamerServices;
 using StarterGame2D;
 using Xunit;
@@ -81,6 +82,16 @@ namespace StarterGame2D.Tests
             }
             TorqueObjectDatabase.Instance.Register(obj);
             return obj;
+        }
+
+        /// <summary>
+        /// Delivers a collision the way a scene's collision component calls its handler.
+        /// </summary>
+        public static void Collide(T2DOnCollisionDelegate handler, T2DSceneObject ours, T2DSceneObject theirs)
+        {
+            T2DResolveCollisionDelegate resolve = null;
+            T2DCollisionMaterial material = null;
+            handler(ours, theirs, new T2DCollisionInfo(), ref resolve, ref material);
         }
 
         /// <summary>
