@@ -22,13 +22,9 @@ namespace Microsoft.Xna.Framework
             Y = y;
         }
 
-        public static Vector2 Zero => new Vector2(0, 0);
-
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.X + b.X, a.Y + b.Y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.X - b.X, a.Y - b.Y);
         public static Vector2 operator *(Vector2 a, float scale) => new Vector2(a.X * scale, a.Y * scale);
-
-        public override string ToString() => "{X:" + X + " Y:" + Y + "}";
     }
 
     public struct Color

@@ -278,7 +278,7 @@ namespace StarterGame2D.Tests
 
             Collide(ColliderActionComponent.WarpObjects, hole, ball);
             Frames(55);
-            Assert.Equal(Vector2.Zero, ball.Position);
+            Assert.Equal(default(Vector2), ball.Position);
 
             Frames(10);
             Assert.Equal(exit.Position, ball.Position);
@@ -296,7 +296,7 @@ namespace StarterGame2D.Tests
             T2DSceneObject ball = Ball();
 
             Collide(ColliderActionComponent.WarpObjects, Register(new T2DSceneObject(), "Wall"), ball);
-            Assert.Equal(Vector2.Zero, ball.Position);
+            Assert.Equal(default(Vector2), ball.Position);
 
             Collide(ColliderActionComponent.WarpObjects, hole, ball);
             Assert.Equal(2, State.MissionHits);

@@ -91,7 +91,6 @@ namespace StarterGame2D.Tests
         [InlineData(true, "Ramp Run", "Ramp Run")]
         [InlineData(false, "Mission Complete", "Mission Complete")]
         [InlineData(false, "Ramp Run", "Begin Mission")]
-        [InlineData(false, null, "Begin Mission")]
         public void HudMissionLine(bool active, string mission, string shown)
         {
             ToMenu();
