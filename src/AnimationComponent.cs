@@ -174,15 +174,15 @@ namespace StarterGame2D
             }
 
             // if a delay is set, play the other object's animation after the delay
-            if ((_otherTimeDelaySeconds > 0) && (_otherObject != null))
+            if ((_otherTimeDelaySeconds > 0) && (_otherAnimation != null))
             {
                 Game.Instance.Engine.RealTimeSchedule.Schedule((int)(_otherTimeDelaySeconds * 1000), TimePlayAnimation);
             }
             else
             {
-                // This relies on _otherAnimation being set at registration. If the other object is
-                // not an animated sprite, it is null here.
-                if ((_otherObject != null) && (!_otherAnimation.IsAnimationPlaying))
+                // _otherAnimation is set at registration, and is null if the other object is not
+                // an animated sprite.
+                if ((_otherAnimation != null) && (!_otherAnimation.IsAnimationPlaying))
                 {
                     _otherAnimation.PlayAnimation();
 

@@ -197,9 +197,9 @@ namespace StarterGame2D
                         Owner.Manager.Unregister(Owner);
                     }
 
-                    // Unlike the timed branch, this branch turns off collision even after the
-                    // owner has been unregistered.
-                    if (_disableCollision)
+                    // As in the timed branch, collision is turned off only when the owner stays
+                    // registered.
+                    if (_disableCollision & !_removeWhenFinished)
                     {
                         ((T2DSceneObject)Owner).CollisionsEnabled = false;
                     }

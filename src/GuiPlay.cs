@@ -161,6 +161,8 @@ namespace StarterGame2D
 
             bitmapStyle = new GUIBitmapStyle();
             bitmapStyle.SizeToBitmap = false;
+            _pauseBackground.Style = bitmapStyle;
+            _buyGame.Style = bitmapStyle;
         }
 
         public override void OnRender(Vector2 offset, RectangleF updateRect)

@@ -92,9 +92,13 @@ namespace StarterGame2D
             }
             else if (_isFadingIn == true)
             {
-                // Fading in adds the same per-tick step as fading out.
+                // Fading in adds the same per-tick step as fading out, and ends at EndOpacity.
                 SceneObject.VisibilityLevel += (_fadeSeconds / 1000);
-                
+                if (SceneObject.VisibilityLevel >= _endOpacity)
+                {
+                    SceneObject.VisibilityLevel = _endOpacity;
+                    _isFadingIn = false;
+                }
             }
         }
 
@@ -132,7 +136,7 @@ namespace StarterGame2D
         public void FadeIn()
         {
             this._startOpacity = 0f;
-            this._endOpacity = 0.1f;
+            this._endOpacity = 1f;
             this._isFadingOut = false;
             this._isFadingIn = true;
         }
@@ -147,29 +151,27 @@ namespace StarterGame2D
             }
 
             SimpleMaterial simpleMaterial = null;
-            LightingMaterial lightingMaterial = null;
 
-            // The owner must be a static sprite, animated sprite or scroller whose material is a
-            // LightingMaterial. Any other material type throws InvalidCastException on the cast.
+            // The owner must be a static sprite, animated sprite or scroller with a SimpleMaterial
+            // (a LightingMaterial is one too).
             if (SceneObject is T2DStaticSprite)
             {
-                lightingMaterial = (LightingMaterial)((T2DStaticSprite)SceneObject).Material;
+                simpleMaterial = (SimpleMaterial)((T2DStaticSprite)SceneObject).Material;
             }
 
             if (SceneObject is T2DAnimatedSprite)
             {
-                lightingMaterial = (LightingMaterial)((T2DAnimatedSprite)SceneObject).AnimationData.Material;
+                simpleMaterial = (SimpleMaterial)((T2DAnimatedSprite)SceneObject).AnimationData.Material;
             }
 
             if (SceneObject is T2DScroller)
             {
-                lightingMaterial = (LightingMaterial)((T2DScroller)SceneObject).Material;
+                simpleMaterial = (SimpleMaterial)((T2DScroller)SceneObject).Material;
             }
 
-            Assert.Fatal(simpleMaterial == null, "T2DFadeoutComponent must be attached to a 2D scene object with a material.");
-            // For any other owner type lightingMaterial is still null here and this throws.
+            Assert.Fatal(simpleMaterial != null, "T2DFadeoutComponent must be attached to a 2D scene object with a material.");
             // Translucency lets a lowered VisibilityLevel draw as partial transparency.
-            lightingMaterial.IsTranslucent = true;
+            simpleMaterial.IsTranslucent = true;
 
             // Starts the fade immediately at registration rather than waiting for a FadeOut call.
             if (_fadeOutOnCreate)

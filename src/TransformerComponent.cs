@@ -97,9 +97,10 @@ namespace StarterGame2D
 
             // In timed mode the transform fires once GameTimer has moved more than TranformLength
             // past registration. For example, an object registered at 12.0 with a length of 3
-            // fires on the first tick where GameTimer exceeds 15.0.
+            // fires on the first tick where GameTimer exceeds 15.0, and only once.
             if (_timedTranform & Game.Instance.GameState.GameTimer - _starTime > _tranformInTime)
             {
+                _timedTranform = false;
                 Transform();
             }
 

@@ -122,6 +122,11 @@ namespace StarterGame2D
 			//Spawn offset
             projectileObject.Position = SceneObject.Position + new Vector2(0, 0);
 			//Send it out
+			T2DPhysicsComponent physics = projectileObject.Components.FindComponent<T2DPhysicsComponent>();
+			if ( physics != null )
+			{
+				physics.Velocity = _direction * _shotSpeed;
+			}
 			projectileObject.Collision.CollidesWith = _enemyType;
 			//Set it's Direction
 			projectileObject.Rotation = SceneObject.Rotation;
@@ -133,8 +138,9 @@ namespace StarterGame2D
 			// the projectile enters the scene already configured.
 			TorqueObjectDatabase.Instance.Register( projectileObject );
 
-            _waveBank = new WaveBank(Game.Instance.Engine.SFXDevice, "data\\sounds\\Win\\Wave Bank.xwb");
-            _soundBank = new SoundBank(Game.Instance.Engine.SFXDevice, "data\\sounds\\Win\\Sound Bank.xsb");
+            // The banks are loaded on the first shot and kept for the next ones.
+            _waveBank = _waveBank ?? new WaveBank(Game.Instance.Engine.SFXDevice, "data\\sounds\\Win\\Wave Bank.xwb");
+            _soundBank = _soundBank ?? new SoundBank(Game.Instance.Engine.SFXDevice, "data\\sounds\\Win\\Sound Bank.xsb");
             _30_ot_6 = _soundBank.GetCue("30_ot_6_deer_hunter_01");
             // The shot cue plays only when it is not already playing.
             if (!_30_ot_6.IsPlaying)
@@ -195,7 +201,7 @@ namespace StarterGame2D
 
 		protected override void _OnUnregister()
 		{
-			
+			TorqueEventManager.Instance.MgrStopListeningEvents(_fireweaponEvent, FireEventHandler, null);
 			base._OnUnregister();
 		}
 

@@ -189,6 +189,11 @@ namespace GarageGames.Torque.Core
             _listeners.Add(new KeyValuePair<string, Delegate>(ev.EventName, listener));
         }
 
+        public void MgrStopListeningEvents<T>(TorqueEvent<T> ev, TorqueEventDelegate<T> listener, object listenerObject)
+        {
+            _listeners.Remove(new KeyValuePair<string, Delegate>(ev.EventName, listener));
+        }
+
         public void MgrPostEvent<T>(TorqueEvent<T> ev, T data)
         {
             foreach (KeyValuePair<string, Delegate> listener in _listeners.ToArray())

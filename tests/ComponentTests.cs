@@ -308,8 +308,9 @@ namespace StarterGame2D.Tests
             Start();
             TorqueObjectType enemies = new TorqueObjectType();
             T2DSceneObject bullet = new T2DSceneObject { Name = "Bullet" };
-            Register(new T2DSceneObject { Position = new Vector2(10, 20), Rotation = 90 }, "Gun",
-                new WeaponComponent { FireWeaponEventName = "FireWeapon", ProjectileTemplate = bullet, EnemyType = enemies, Flip = true });
+            bullet.Components.AddComponent(new T2DPhysicsComponent());
+            T2DSceneObject gun = Register(new T2DSceneObject { Position = new Vector2(10, 20), Rotation = 90 }, "Gun",
+                new WeaponComponent { FireWeaponEventName = "FireWeapon", ProjectileTemplate = bullet, EnemyType = enemies, Flip = true, ShotSpeed = 160, Direction = new Vector2(0, -1) });
 
             TorqueEventManager.Instance.MgrPostEvent(new TorqueEvent<string>("FireWeapon"), null);
 
@@ -319,7 +320,14 @@ namespace StarterGame2D.Tests
             Assert.Same(enemies, shot.Collision.CollidesWith);
             Assert.Equal(90, shot.Rotation);
             Assert.True(shot.FlipX);
+            Assert.Equal(new Vector2(0, -160), shot.Components.FindComponent<T2DPhysicsComponent>().Velocity);
             Assert.Equal(new[] { "30_ot_6_deer_hunter_01" }, Played);
+
+            TorqueObjectDatabase.Instance.Unregister(gun);
+            TorqueObjectDatabase.Instance.Unregister(shot);
+            TorqueEventManager.Instance.MgrPostEvent(new TorqueEvent<string>("FireWeapon"), null);
+            Assert.Null(TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Bullet"));
+            Assert.Single(Played);
         }
 
         [Fact]

@@ -88,7 +88,7 @@ namespace StarterGame2D.Tests
             Assert.Equal(new Vector2(11, 12), TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Stem").Position);
             Assert.Equal(new Vector2(13, 14), TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Leaf").Position);
             Assert.False(seed.IsRegistered);
-            Assert.False(seed.CollisionsEnabled);
+            Assert.True(seed.CollisionsEnabled);
         }
 
         [Fact]
@@ -331,6 +331,22 @@ namespace StarterGame2D.Tests
         }
 
         [Fact]
+        public void FadeInOnASimpleMaterialEndsAtFullVisibility()
+        {
+            Start();
+            SimpleMaterial material = new SimpleMaterial();
+            T2DStaticSprite sign = Register(new T2DStaticSprite { Material = material, VisibilityLevel = 0 }, "Sign", new T2DFadeoutComponent { FadeSeconds = 20 });
+            Assert.True(material.IsTranslucent);
+
+            sign.Components.FindComponent<T2DFadeoutComponent>().FadeIn();
+            Frames(25);
+            Assert.Equal(0.5f, sign.VisibilityLevel, 3);
+
+            Frames(35);
+            Assert.Equal(1f, sign.VisibilityLevel);
+        }
+
+        [Fact]
         public void TransformSpawnsTheAnimationAndRemovesItsOwner()
         {
             Start();
@@ -369,13 +385,19 @@ namespace StarterGame2D.Tests
             Start();
             T2DSceneObject civ = Register(new T2DSceneObject(), "Civ",
                 new TransformerComponent { TimedTranform = true, TranformLength = 1, TransformerAnimationTemplate = new T2DSceneObject { Name = "Zombie" } });
+            Register(new T2DSceneObject(), "Hostage",
+                new TransformerComponent { TimedTranform = true, TranformLength = 1, TransformEffect = new T2DParticleEffect(), ScorePoints = 10 });
 
             Frames(55);
             Assert.True(civ.IsRegistered);
+            Assert.Equal(0, State.PlayerLevelCivLost);
 
             Frames(10);
             Assert.False(civ.IsRegistered);
             Assert.NotNull(TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Zombie"));
+            Frames(10);
+            Assert.Equal(1, State.PlayerLevelCivLost);
+            Assert.Equal(10, State.PlayerLevelScore);
         }
     }
 }
