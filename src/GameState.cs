@@ -42,7 +42,7 @@ namespace StarterGame2D
         /// </summary>
         private int _levelDifficulty = 1;//level selection
         private int _playerLevelCivLost;
-        private int _playterTotalCivLost;
+        private int _playerTotalCivLost;
         private int _playerNitroCount;
         private int _playerKillingSpreeCount;
         /// <summary>
@@ -176,8 +176,8 @@ namespace StarterGame2D
         }
         public int PlayerTotalCivLost
         {
-            get { return _playterTotalCivLost; }
-            set { _playterTotalCivLost = value; }
+            get { return _playerTotalCivLost; }
+            set { _playerTotalCivLost = value; }
 
         }
         
@@ -515,7 +515,7 @@ namespace StarterGame2D
             _totalKillCount = 0;
             _levelKillCount = 0;
             _playerLevelCivLost = 0;
-            _playterTotalCivLost = 0;
+            _playerTotalCivLost = 0;
             _playerNitroCount = 0;
             _playerKillingSpreeCount = 0;
             _levelCivilianRescues = 0;

@@ -22,7 +22,7 @@ namespace StarterGame2D
         private string _cameraName = null;
         private bool _activate = false;
         private bool _unregister = false;
-        private bool _beginDisplyTimer = false;
+        private bool _beginDisplayTimer = false;
         private int _displayTime;
         private float _fadeInSpeed;
         private float _fadeOutSpeed;
@@ -104,7 +104,7 @@ namespace StarterGame2D
                 // The owner follows the camera every tick while active, so it stays fixed on
                 // screen.
                 SceneObject.Position = _camera.Position + _position;
-                if (!_beginDisplyTimer)
+                if (!_beginDisplayTimer)
                 {
 
                     // Visibility climbs by FadeInSpeed per second, so a speed of 1 fades in over
@@ -113,7 +113,7 @@ namespace StarterGame2D
                     if (SceneObject.VisibilityLevel >= 1.0f)
                     {
                         SceneObject.VisibilityLevel = 1.0f;
-                        _beginDisplyTimer = true;
+                        _beginDisplayTimer = true;
                     }
                     else
                     {

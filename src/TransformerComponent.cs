@@ -21,13 +21,13 @@ namespace StarterGame2D
         /// The animation and effect below are templates that are cloned, never placed directly. The
         /// offsets are relative to the owner's position.
         /// </summary>
-        private T2DSceneObject _tranformerAnimation;
+        private T2DSceneObject _transformerAnimation;
         private T2DParticleEffect _transformEffect;
-        private Vector2 _tranformAnimationOffset;
+        private Vector2 _transformAnimationOffset;
         private Vector2 _effectOffset;
-        private bool _timedTranform;
-        private float _starTime;
-        private float _tranformInTime;
+        private bool _timedTransform;
+        private float _startTime;
+        private float _transformInTime;
         private int _scorePoints;
         
 
@@ -46,14 +46,14 @@ namespace StarterGame2D
 
         public T2DSceneObject TransformerAnimationTemplate
         {
-            get => _tranformerAnimation;
-            set => _tranformerAnimation = value;
+            get => _transformerAnimation;
+            set => _transformerAnimation = value;
         }
 
 		public Vector2 TransformAnimationOffset
 		{
-			get => _tranformAnimationOffset;
-			set => _tranformAnimationOffset = value;
+			get => _transformAnimationOffset;
+			set => _transformAnimationOffset = value;
 		}
 
         public T2DParticleEffect TransformEffect
@@ -76,14 +76,14 @@ namespace StarterGame2D
 
 		public bool TimedTranform
 		{
-			get => _timedTranform;
-			set => _timedTranform = value;
+			get => _timedTransform;
+			set => _timedTransform = value;
 		}
 
         public float TranformLength
         {
-            get => _tranformInTime;
-            set => _tranformInTime = value;
+            get => _transformInTime;
+            set => _transformInTime = value;
         }
 
         #endregion
@@ -98,9 +98,9 @@ namespace StarterGame2D
             // In timed mode the transform fires once GameTimer has moved more than TranformLength
             // past registration. For example, an object registered at 12.0 with a length of 3
             // fires on the first tick where GameTimer exceeds 15.0, and only once.
-            if (_timedTranform & Game.Instance.GameState.GameTimer - _starTime > _tranformInTime)
+            if (_timedTransform & Game.Instance.GameState.GameTimer - _startTime > _transformInTime)
             {
-                _timedTranform = false;
+                _timedTransform = false;
                 Transform();
             }
 
@@ -122,16 +122,16 @@ namespace StarterGame2D
 
             // cast up to normal type and add new field
             var asDecalComponent = ((TransformerComponent)(obj));
-            asDecalComponent._tranformerAnimation = _tranformerAnimation;
-			asDecalComponent._tranformAnimationOffset = _tranformAnimationOffset;
+            asDecalComponent._transformerAnimation = _transformerAnimation;
+			asDecalComponent._transformAnimationOffset = _transformAnimationOffset;
 			asDecalComponent._transformEffect = _transformEffect;
             asDecalComponent._effectOffset = _effectOffset;
 			asDecalComponent._scorePoints = _scorePoints;
             // The start time is copied, but _OnRegister overwrites it, so a clone's timer counts
             // from its own registration.
-            asDecalComponent._starTime = _starTime;
-            asDecalComponent._tranformInTime = _tranformInTime;
-            asDecalComponent._timedTranform = _timedTranform;
+            asDecalComponent._startTime = _startTime;
+            asDecalComponent._transformInTime = _transformInTime;
+            asDecalComponent._timedTransform = _timedTransform;
         }
         #endregion
         //Method for setting what happens when the civ is transformed.
@@ -139,14 +139,14 @@ namespace StarterGame2D
         {
 			// The owner is marked for deletion only when an animation template is set. With an
 			// effect alone it stays in the scene.
-			var animation = _tranformerAnimation;
+			var animation = _transformerAnimation;
 				if(animation != null)
 				
 				{
 					// Create a new transform animation
-					var tranformerAnimation = (T2DSceneObject)animation.Clone();
-					tranformerAnimation.Position = SceneObject.Position + _tranformAnimationOffset;
-					TorqueObjectDatabase.Instance.Register(tranformerAnimation);
+					var transformerAnimation = (T2DSceneObject)animation.Clone();
+					transformerAnimation.Position = SceneObject.Position + _transformAnimationOffset;
+					TorqueObjectDatabase.Instance.Register(transformerAnimation);
 					
 					// Delete ourself
 					Owner.MarkForDelete = true;
@@ -190,7 +190,7 @@ namespace StarterGame2D
                 return false;
 
             // This marks the start of the timed-transform countdown.
-            _starTime = Game.Instance.GameState.GameTimer;
+            _startTime = Game.Instance.GameState.GameTimer;
             // Register ourselves to the current Tick process so we get fixed-timestep ticks. This is what drives the
             // physics system. If you fail to add a tick callback, your component won't be ticked.
             ProcessList.Instance.AddTickCallback(Owner, this);

@@ -25,7 +25,7 @@ namespace StarterGame2D
 		private bool _reduceLives;
 		private bool _randomWarp;
 		private string _warpGroupName;
-		private int _NumOfWarps;
+		private int _numOfWarps;
 		private bool _missionObject;
 		
 		public T2DSceneObject	SceneObject { get { return Owner as T2DSceneObject; } }
@@ -88,8 +88,8 @@ namespace StarterGame2D
 
 		public int NumOfWarps
 		{
-			get{ return _NumOfWarps; }
-			set { _NumOfWarps = value; }
+			get{ return _numOfWarps; }
+			set { _numOfWarps = value; }
 		}
 
 		[TorqueXmlSchemaType( DefaultValue = "false" )]
@@ -132,7 +132,7 @@ namespace StarterGame2D
 			component._reduceLives = _reduceLives;
 			component._randomWarp = _randomWarp;
 			component._warpGroupName = _warpGroupName;
-			component._NumOfWarps = _NumOfWarps;
+			component._numOfWarps = _numOfWarps;
 			component._missionObject = _missionObject;
 		}
 

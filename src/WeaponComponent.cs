@@ -28,8 +28,8 @@ namespace StarterGame2D
 		private T2DSceneObject _projectileTemplate;
 		//Special Weapon Parameter
 		private bool _flip = false;
-		private string _fireweaponEventName;
-		private TorqueEvent<string> _fireweaponEvent;
+		private string _fireWeaponEventName;
+		private TorqueEvent<string> _fireWeaponEvent;
 		private WaveBank _waveBank;
 		private SoundBank _soundBank;
         private Cue _30_ot_6;
@@ -93,8 +93,8 @@ namespace StarterGame2D
 		[TorqueXmlSchemaType(DefaultValue = "FireWeapon")]
 		public string FireWeaponEventName
 		{
-			get { return _fireweaponEventName; }
-			set { _fireweaponEventName = value; }
+			get { return _fireWeaponEventName; }
+			set { _fireWeaponEventName = value; }
 		}
 		
 		public virtual void ProcessTick( Move move, float dt )
@@ -193,15 +193,15 @@ namespace StarterGame2D
 			
 			// FireWeaponEventName must be set before registration. The listener is bound to the
 			// name here, so changing the name later does not change which event fires the weapon.
-			_fireweaponEvent = new TorqueEvent<string>( _fireweaponEventName );
-			TorqueEventManager.Instance.MgrListenEvents(_fireweaponEvent, FireEventHandler, null);
+			_fireWeaponEvent = new TorqueEvent<string>( _fireWeaponEventName );
+			TorqueEventManager.Instance.MgrListenEvents(_fireWeaponEvent, FireEventHandler, null);
 
 			return true;
 		}
 
 		protected override void _OnUnregister()
 		{
-			TorqueEventManager.Instance.MgrStopListeningEvents(_fireweaponEvent, FireEventHandler, null);
+			TorqueEventManager.Instance.MgrStopListeningEvents(_fireWeaponEvent, FireEventHandler, null);
 			base._OnUnregister();
 		}
 
@@ -211,14 +211,14 @@ namespace StarterGame2D
 		}
 		
 		//event handlers
-		protected void FireEventHandler( string eventName, string ProjectileTemplateName )
+		protected void FireEventHandler( string eventName, string projectileTemplateName )
 		{
 			//get the ref
-			if ( ProjectileTemplateName != null )
+			if ( projectileTemplateName != null )
 			{
 				// A null payload keeps the current template. A name replaces the template with the
 				// object looked up in the database, before firing.
-				ProjectileTemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(ProjectileTemplateName);
+				ProjectileTemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(projectileTemplateName);
 			}
 			
 			//fire the weapon
