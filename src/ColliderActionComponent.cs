@@ -58,7 +58,7 @@ namespace StarterGame2D
         [TorqueXmlSchemaType]
         public static T2DTriggerComponentOnEnterDelegate ShowObjectFocus
         {
-            get { return _displayObj1; }
+            get { return _ShowObjectFocus; }
         }
 
         [TorqueXmlSchemaType]
@@ -124,7 +124,7 @@ namespace StarterGame2D
         /// Trigger handler. The entering object must carry an ObjectFocusComponent, otherwise this
         /// throws NullReferenceException.
         /// </summary>
-        public static void _displayObj1(T2DSceneObject ourObject, T2DSceneObject theirObject)
+        public static void _ShowObjectFocus(T2DSceneObject ourObject, T2DSceneObject theirObject)
         {
             ObjectFocusComponent objectFocus = theirObject.Components.FindComponent<ObjectFocusComponent>();
             objectFocus.Activate = true;

@@ -79,14 +79,14 @@ namespace StarterGame2D
             // 400. The total-score line sits above them at 100, and the centred controls are
             // shifted 50 pixels left.
             float xMain = 250;
-            float xScore = 150;
+            float yMain = 150;
             float yInc = 50;
             float xScoreInc = -50;
 
             _playerTotalScore = new GUIText();
             _playerTotalScore.Style = styleMain;
             _playerTotalScore.Size = new Vector2(650, 120);
-            _playerTotalScore.Position = new Vector2(xMain, xScore - (yInc * 1));
+            _playerTotalScore.Position = new Vector2(xMain, yMain - (yInc * 1));
             _playerTotalScore.Visible = true;
             _playerTotalScore.Folder = this;
             _playerTotalScore.Text = "";
@@ -94,7 +94,7 @@ namespace StarterGame2D
             _score1n = new GUIText();
             _score1n.Style = styleScore;
             _score1n.Size = new Vector2(750, 200);
-            _score1n.Position = new Vector2(xMain + xScoreInc, xScore + (yInc * 1));
+            _score1n.Position = new Vector2(xMain + xScoreInc, yMain + (yInc * 1));
             _score1n.Visible = true;
             _score1n.Folder = this;
             _score1n.Text = "";
@@ -102,7 +102,7 @@ namespace StarterGame2D
             _score1 = new GUIText();
             _score1.Style = styleMain;
             _score1.Size = new Vector2(750, 200);
-            _score1.Position = new Vector2(xMain, xScore + (yInc * 1));
+            _score1.Position = new Vector2(xMain, yMain + (yInc * 1));
             _score1.Visible = true;
             _score1.Folder = this;
             _score1.Text = "1. ";
@@ -110,7 +110,7 @@ namespace StarterGame2D
             _score2n = new GUIText();
             _score2n.Style = styleScore;
             _score2n.Size = new Vector2(750, 200);
-            _score2n.Position = new Vector2(xMain + xScoreInc, xScore + (yInc * 2));
+            _score2n.Position = new Vector2(xMain + xScoreInc, yMain + (yInc * 2));
             _score2n.Visible = true;
             _score2n.Folder = this;
             _score2n.Text = "";
@@ -118,7 +118,7 @@ namespace StarterGame2D
             _score2 = new GUIText();
              _score2.Style = styleMain;
             _score2.Size = new Vector2(750, 200);
-            _score2.Position = new Vector2(xMain, xScore + (yInc * 2));
+            _score2.Position = new Vector2(xMain, yMain + (yInc * 2));
             _score2.Visible = true;
             _score2.Folder = this;
             _score2.Text = "2. ";
@@ -126,7 +126,7 @@ namespace StarterGame2D
             _score3n = new GUIText();
             _score3n.Style = styleScore;
             _score3n.Size = new Vector2(750, 200);
-            _score3n.Position = new Vector2(xMain + xScoreInc, xScore + (yInc * 3));
+            _score3n.Position = new Vector2(xMain + xScoreInc, yMain + (yInc * 3));
             _score3n.Visible = true;
             _score3n.Folder = this;
             _score3n.Text = "";
@@ -134,7 +134,7 @@ namespace StarterGame2D
             _score3 = new GUIText();
             _score3.Style = styleMain;
             _score3.Size = new Vector2(750, 200);
-            _score3.Position = new Vector2(xMain, xScore + (yInc * 3));
+            _score3.Position = new Vector2(xMain, yMain + (yInc * 3));
             _score3.Visible = true;
             _score3.Folder = this;
             _score3.Text = "3. ";
@@ -142,7 +142,7 @@ namespace StarterGame2D
             _score4n = new GUIText();
             _score4n.Style = styleScore;
             _score4n.Size = new Vector2(750, 200);
-            _score4n.Position = new Vector2(xMain + xScoreInc, xScore + (yInc * 4));
+            _score4n.Position = new Vector2(xMain + xScoreInc, yMain + (yInc * 4));
             _score4n.Visible = true;
             _score4n.Folder = this;
             _score4n.Text = "";
@@ -150,7 +150,7 @@ namespace StarterGame2D
             _score4 = new GUIText();
             _score4.Style = styleMain;
             _score4.Size = new Vector2(750, 200);
-            _score4.Position = new Vector2(xMain, xScore + (yInc * 4));
+            _score4.Position = new Vector2(xMain, yMain + (yInc * 4));
             _score4.Visible = true;
             _score4.Folder = this;
             _score4.Text = "4. ";
@@ -158,7 +158,7 @@ namespace StarterGame2D
             _score5n = new GUIText();
             _score5n.Style = styleScore;
             _score5n.Size = new Vector2(750, 200);
-            _score5n.Position = new Vector2(xMain + xScoreInc, xScore + (yInc * 5));
+            _score5n.Position = new Vector2(xMain + xScoreInc, yMain + (yInc * 5));
             _score5n.Visible = true;
             _score5n.Folder = this;
             _score5n.Text = "";
@@ -166,7 +166,7 @@ namespace StarterGame2D
             _score5 = new GUIText();
             _score5.Style = styleMain;
             _score5.Size = new Vector2(750, 200);
-            _score5.Position = new Vector2(xMain, xScore + (yInc * 5));
+            _score5.Position = new Vector2(xMain, yMain + (yInc * 5));
             _score5.Visible = true;
             _score5.Folder = this;
             _score5.Text = "5. ";

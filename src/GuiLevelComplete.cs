@@ -75,8 +75,8 @@ namespace StarterGame2D
 			//
 			// Setup various bitmaps and text fields for use on this screen
 			//	 		
-			float Position_x = 375;
-			float Position_y = 240;
+			float positionX = 375;
+			float positionY = 240;
 			_aButton = new GUIBitmap();
 			_aButton.Style = style;
 			_aButton.Bitmap = "data/images/AMainMenu1";
@@ -89,7 +89,7 @@ namespace StarterGame2D
 			_playerTotalScore = new GUIText();
 			_playerTotalScore.Style = styleMain;
 			_playerTotalScore.Size = new Vector2(650, 120);
-			_playerTotalScore.Position = new Vector2(Position_x, Position_y - 25);
+			_playerTotalScore.Position = new Vector2(positionX, positionY - 25);
 			_playerTotalScore.Visible = true;
 			_playerTotalScore.Folder = this;
 			// This text is replaced with the live score at the end of every OnRender call.

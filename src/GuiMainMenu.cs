@@ -23,7 +23,7 @@ namespace StarterGame2D
     {
         private GUIBitmap _playBut;
         private GUIBitmap _scoreBut;
-        private GUIBitmap _optionBut;
+        private GUIBitmap _creditsBut;
         private GUIBitmap _instructions;
         private GUIBitmap _buyBut;
         private GUIBitmap _exitBut;
@@ -126,14 +126,14 @@ namespace StarterGame2D
             temp3.Position = tempStart;
             temp3.Visible = true;
             temp3.Folder = this;
-            _optionBut = new GUIBitmap();
-            _optionBut.Style = style;
-            _optionBut.Bitmap = "data\\images\\UI\\menu_3_hi";
-            _optionBut.Size = tempSize;
-            _optionBut.Position = tempStart;
-            _optionBut.Visible = false;
-            _optionBut.Folder = this;
-            _list[index] = _optionBut;
+            _creditsBut = new GUIBitmap();
+            _creditsBut.Style = style;
+            _creditsBut.Bitmap = "data\\images\\UI\\menu_3_hi";
+            _creditsBut.Size = tempSize;
+            _creditsBut.Position = tempStart;
+            _creditsBut.Visible = false;
+            _creditsBut.Folder = this;
+            _list[index] = _creditsBut;
             // This entry opens the credits screen.
             _actionList[index] = On_Option3_Select;
             tempStart.Y = tempStart.Y + placement;
@@ -280,30 +280,30 @@ namespace StarterGame2D
             {
                 Game.Instance.SoundGroup.PlaySound("menuclick");
                 // Trial mode shows the purchase version of the score screen instead.
-                GuiGameOverPurchase GameOverPurchaseGUI = new GuiGameOverPurchase();
-                GUICanvas.Instance.SetContentControl(GameOverPurchaseGUI);
+                GuiGameOverPurchase gameOverPurchaseGUI = new GuiGameOverPurchase();
+                GUICanvas.Instance.SetContentControl(gameOverPurchaseGUI);
             }
         }
 
         private void On_Option3_Select()
         {
             Game.Instance.SoundGroup.PlaySound("ScorinPoints2");
-            GuiCreditsScreen evilOptionsGUI = new GuiCreditsScreen();
-            GUICanvas.Instance.SetContentControl(evilOptionsGUI);
+            GuiCreditsScreen creditsGUI = new GuiCreditsScreen();
+            GUICanvas.Instance.SetContentControl(creditsGUI);
         }
 
         private void On_Option4_Select()
         {
             Game.Instance.SoundGroup.PlaySound("menuclick");
-            GuiInstructions evilInstructionsGUI = new GuiInstructions();
-            GUICanvas.Instance.SetContentControl(evilInstructionsGUI);
+            GuiInstructions instructionsGUI = new GuiInstructions();
+            GUICanvas.Instance.SetContentControl(instructionsGUI);
         }
 
         private void On_Option5_Select()
         {
             Game.Instance.SoundGroup.PlaySound("menuclick");
-            GuiBuyScreen evilBuyGUI = new GuiBuyScreen();
-            GUICanvas.Instance.SetContentControl(evilBuyGUI);
+            GuiBuyScreen buyGUI = new GuiBuyScreen();
+            GUICanvas.Instance.SetContentControl(buyGUI);
         }
 
         private void On_Option6_Select()
@@ -312,8 +312,8 @@ namespace StarterGame2D
             if (Guide.IsTrialMode)
             {
                 Game.Instance.SoundGroup.PlaySound("menuclick");
-                GuiBuyScreen evilBuyGUI = new GuiBuyScreen();
-                GUICanvas.Instance.SetContentControl(evilBuyGUI);
+                GuiBuyScreen buyGUI = new GuiBuyScreen();
+                GUICanvas.Instance.SetContentControl(buyGUI);
             }
             else
             {

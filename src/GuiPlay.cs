@@ -37,9 +37,9 @@ namespace StarterGame2D
 
         public GuiPlay()
         {
-            GUIStyle galileo = new GUIStyle();
+            GUIStyle style = new GUIStyle();
             this.Name = "GuiPlay";
-            this.Style = galileo;
+            this.Style = style;
             Size = new Vector2(1280, 720);
             this.Folder = GUICanvas.Instance;
 

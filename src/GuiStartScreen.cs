@@ -13,8 +13,8 @@ namespace StarterGame2D
         public GuiStartScreen()
         {
             this.Name = "GuiStartScreen";
-            GUIBitmapStyle BitmapStyle = new GUIBitmapStyle();
-            this.Style = BitmapStyle;
+            GUIBitmapStyle bitmapStyle = new GUIBitmapStyle();
+            this.Style = bitmapStyle;
             this.Bitmap = "data\\images\\StartScreen";
 
             // setup the input map this actions will

@@ -146,15 +146,15 @@ namespace StarterGame2D
 				{
 					// Block names are the group name followed by 1 to NumOfPathBlocks. Each must
 					// exist and carry an FSGeomComponent, or this throws.
-					string bricknumber = _pathBlockGroup + i.ToString();
+					string brickName = _pathBlockGroup + i.ToString();
 
-					T2DSceneObject brickObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(bricknumber);
+					T2DSceneObject brickObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(brickName);
 
-					FSGeomComponent _fsgeomComponent = brickObject.Components.FindComponent<FSGeomComponent>();
+					FSGeomComponent fsgeomComponent = brickObject.Components.FindComponent<FSGeomComponent>();
 
 					// Physics geometry, scene collision and visibility are switched together so a
 					// block is never seen without being solid.
-					_fsgeomComponent.CollisionEnabled = true;
+					fsgeomComponent.CollisionEnabled = true;
 
                     brickObject.Visible = true;
                     brickObject.CollisionsEnabled = true;
@@ -167,14 +167,14 @@ namespace StarterGame2D
 
 				for (int i = 1; i <= _numOfPathBlocks; i++)
 				{
-					string bricknumber = _pathBlockGroup + i.ToString();
+					string brickName = _pathBlockGroup + i.ToString();
 
-					T2DSceneObject brickObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(bricknumber);
+					T2DSceneObject brickObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(brickName);
 
-					FSGeomComponent _fsgeomComponent = brickObject.Components.FindComponent<FSGeomComponent>();
+					FSGeomComponent fsgeomComponent = brickObject.Components.FindComponent<FSGeomComponent>();
 
 			
-					_fsgeomComponent.CollisionEnabled = false;
+					fsgeomComponent.CollisionEnabled = false;
 
 					brickObject.Visible = false;
                     brickObject.CollisionsEnabled = false;
@@ -277,13 +277,13 @@ namespace StarterGame2D
 			// active.
 			for (int i = 1; i <= _numOfPathBlocks; i++)
 			{
-				string bricknumber = _pathBlockGroup + i.ToString();
+				string brickName = _pathBlockGroup + i.ToString();
 
-				T2DSceneObject brickObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(bricknumber);
+				T2DSceneObject brickObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(brickName);
 
-				FSGeomComponent _fsgeomComponent = brickObject.Components.FindComponent<FSGeomComponent>();
+				FSGeomComponent fsgeomComponent = brickObject.Components.FindComponent<FSGeomComponent>();
 
-				_fsgeomComponent.CollisionEnabled = false;
+				fsgeomComponent.CollisionEnabled = false;
 
 				brickObject.Visible = false;
                 brickObject.CollisionsEnabled = false;

@@ -121,17 +121,17 @@ namespace StarterGame2D
             base.CopyTo(obj);
 
             // cast up to normal type and add new field
-            var asDecalComponent = ((TransformerComponent)(obj));
-            asDecalComponent._transformerAnimation = _transformerAnimation;
-			asDecalComponent._transformAnimationOffset = _transformAnimationOffset;
-			asDecalComponent._transformEffect = _transformEffect;
-            asDecalComponent._effectOffset = _effectOffset;
-			asDecalComponent._scorePoints = _scorePoints;
+            var asTransformerComponent = ((TransformerComponent)(obj));
+            asTransformerComponent._transformerAnimation = _transformerAnimation;
+			asTransformerComponent._transformAnimationOffset = _transformAnimationOffset;
+			asTransformerComponent._transformEffect = _transformEffect;
+            asTransformerComponent._effectOffset = _effectOffset;
+			asTransformerComponent._scorePoints = _scorePoints;
             // The start time is copied, but _OnRegister overwrites it, so a clone's timer counts
             // from its own registration.
-            asDecalComponent._startTime = _startTime;
-            asDecalComponent._transformInTime = _transformInTime;
-            asDecalComponent._timedTransform = _timedTransform;
+            asTransformerComponent._startTime = _startTime;
+            asTransformerComponent._transformInTime = _transformInTime;
+            asTransformerComponent._timedTransform = _timedTransform;
         }
         #endregion
         //Method for setting what happens when the civ is transformed.

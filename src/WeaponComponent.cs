@@ -32,7 +32,7 @@ namespace StarterGame2D
 		private TorqueEvent<string> _fireWeaponEvent;
 		private WaveBank _waveBank;
 		private SoundBank _soundBank;
-        private Cue _30_ot_6;
+        private Cue _shotCue;
 		
 		public T2DSceneObject SceneObject
 		{
@@ -141,11 +141,11 @@ namespace StarterGame2D
             // The banks are loaded on the first shot and kept for the next ones.
             _waveBank = _waveBank ?? new WaveBank(Game.Instance.Engine.SFXDevice, "data\\sounds\\Win\\Wave Bank.xwb");
             _soundBank = _soundBank ?? new SoundBank(Game.Instance.Engine.SFXDevice, "data\\sounds\\Win\\Sound Bank.xsb");
-            _30_ot_6 = _soundBank.GetCue("30_ot_6_deer_hunter_01");
+            _shotCue = _soundBank.GetCue("30_ot_6_deer_hunter_01");
             // The shot cue plays only when it is not already playing.
-            if (!_30_ot_6.IsPlaying)
+            if (!_shotCue.IsPlaying)
             {
-                _30_ot_6.Play();
+                _shotCue.Play();
             }
 		}
 		
