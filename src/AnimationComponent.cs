@@ -206,7 +206,6 @@ namespace StarterGame2D
             // The owner must be a T2DAnimatedSprite, because PauseAnimation below is called on it
             // without a null check.
             _animation = _sceneObject as T2DAnimatedSprite;
-            _otherObject = _otherObject;
             // if other object is defined then get it's animation
             if (_otherObject != null)
                 _otherAnimation = _otherObject as T2DAnimatedSprite;

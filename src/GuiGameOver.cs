@@ -8,6 +8,7 @@ using GarageGames.Torque.GUI;
 using GarageGames.Torque.MathUtil;
 using GarageGames.Torque.Util;
 using GarageGames.Torque.Core;
+using GarageGames.Torque.XNA;
 
 namespace StarterGame2D
 {
@@ -192,7 +193,7 @@ namespace StarterGame2D
             // Check player controllers
 
             InputMap.BindCommand(Game.Instance.Player1ControllerIndex,
-               1024, null, On_Option1_Select);
+               (int)XGamePadDevice.GamePadObjects.A, null, On_Option1_Select);
 
             // check keyboard and mouse
             int keyboardIndex = InputManager.Instance.FindDevice("keyboard");

@@ -63,7 +63,7 @@ namespace StarterGame2D
 
             _bonusMultiplier = new GUIText();
             _bonusMultiplier.Style = styleMain;
-            _bonusMultiplier.Position = new Vector2(800.0f, 400+0);
+            _bonusMultiplier.Position = new Vector2(800.0f, 400.0f);
             _bonusMultiplier.Size = new Vector2(400.0f, 120.0f);
             _bonusMultiplier.Visible = true;
             _bonusMultiplier.Folder = this;
@@ -83,7 +83,7 @@ namespace StarterGame2D
             _continues.Size = new Vector2(400.0f, 120.0f);
             _continues.Visible = true;
             _continues.Folder = this;
-            _continues.Text = "Balls:";; 
+            _continues.Text = "Balls:"; 
 
 
 

@@ -2,6 +2,7 @@ using GarageGames.Torque.GUI;
 using GarageGames.Torque.Util;
 using GarageGames.Torque.Platform;
 using GarageGames.Torque.Sim;
+using GarageGames.Torque.XNA;
 
 namespace StarterGame2D
 {
@@ -37,8 +38,8 @@ namespace StarterGame2D
         {
             // Two gamepad buttons and the A, Enter and Escape keys all map to the same accept
             // action.
-            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, 1024, null, On_Accept);
-            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, 32, null, On_Accept);
+            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.A, null, On_Accept);
+            InputMap.BindCommand(Game.Instance.Player1ControllerIndex, (int)XGamePadDevice.GamePadObjects.Back, null, On_Accept);
             int keyboardDevice = InputManager.Instance.FindDevice("keyboard");
             InputMap.BindCommand(keyboardDevice, (int)Microsoft.Xna.Framework.Input.Keys.A, null, On_Accept);
             InputMap.BindCommand(keyboardDevice, (int)Microsoft.Xna.Framework.Input.Keys.Enter, null, On_Accept);

@@ -228,7 +228,7 @@ namespace StarterGame2D
             base.CopyTo(obj);
 
             // Lists are assigned by reference, so the copy shares the same list instances.
-            LevelComponent level = (LevelComponent)(object)obj;
+            LevelComponent level = (LevelComponent)obj;
             level._levelMusic = _levelMusic;
             level._bonusBallPoints = _bonusBallPoints;
 			level._bonusBallsAwarded = _bonusBallsAwarded;

@@ -131,7 +131,7 @@ namespace StarterGame2D
                     {
 
                         // Visibility is clamped to 0, and deactivating stops further updates.
-                        if (SceneObject.VisibilityLevel <= 00.0f)
+                        if (SceneObject.VisibilityLevel <= 0.0f)
                         {
                             SceneObject.VisibilityLevel = 0.0f;
 

@@ -111,7 +111,7 @@ namespace StarterGame2D
             base.CopyTo(obj);
 
             // The fade flags are copied as well, so a copy made mid-fade carries on fading.
-            T2DFadeoutComponent fadeout = (T2DFadeoutComponent)(object)obj;
+            T2DFadeoutComponent fadeout = (T2DFadeoutComponent)obj;
             fadeout._startOpacity = _startOpacity;
             fadeout._endOpacity = _endOpacity;
             fadeout._fadeSeconds = _fadeSeconds;

@@ -139,12 +139,11 @@ namespace StarterGame2D
         {
 			// The owner is marked for deletion only when an animation template is set. With an
 			// effect alone it stays in the scene.
-			var animation = _transformerAnimation;
-				if(animation != null)
+				if(_transformerAnimation != null)
 				
 				{
 					// Create a new transform animation
-					var transformerAnimation = (T2DSceneObject)animation.Clone();
+					var transformerAnimation = (T2DSceneObject)_transformerAnimation.Clone();
 					transformerAnimation.Position = SceneObject.Position + _transformAnimationOffset;
 					TorqueObjectDatabase.Instance.Register(transformerAnimation);
 					
